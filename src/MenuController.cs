@@ -52,6 +52,12 @@ public class MenuController : MonoBehaviour
         }
     }
 
+    private void OnDestroy()
+    {
+        // Stop listening when the menu goes, so a joystick connected later in the match is left to auto-assign
+        ReInput.ControllerConnectedEvent -= OnControllerConnected;
+    }
+
     private void OnControllerConnected(ControllerStatusChangedEventArgs args)
     {
         // Iterates between the 4 players to know which one does not have a joystick
@@ -164,6 +170,8 @@ public class MenuController : MonoBehaviour
             else if (numOfKeyboard > 0)
             {
                 listOfPlayersTxt[i].text = "Player " + (i + 1) + " - Keyboard 1";
+                // A keyboard player holds the keyboard, also after a joystick it had has left.
+                ReInput.players.GetPlayer(i).controllers.hasKeyboard = true;
                 // Only one of the two keyboard layouts is enabled per player, so each keyboard
                 // player reads only their own key set.
                 ReInput.players.GetPlayer(i).controllers.maps.SetMapsEnabled(true, "Default", "Default");
@@ -175,6 +183,7 @@ public class MenuController : MonoBehaviour
             else
             {
                 listOfPlayersTxt[i].text = "Player " + (i + 1) + " - Keyboard 2";
+                ReInput.players.GetPlayer(i).controllers.hasKeyboard = true;
                 ReInput.players.GetPlayer(i).controllers.maps.SetMapsEnabled(false, "Default", "Default");
                 ReInput.players.GetPlayer(i).controllers.maps.SetMapsEnabled(true, "Default", "SecondKeyboard");
             }

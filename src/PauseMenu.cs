@@ -71,11 +71,7 @@ public class PauseMenu : MonoBehaviour
 
         // If the player press the pause button twice, then close the pause menu
         if (ReInput.players.GetPlayer(playerIdControlling).GetButtonDown("Pause"))
-        {
-            // Restores the volume that was lowered to 0.1 on entry.
-            gameSound.volume = 1f;
             ExitPauseMenu();
-        }
     }
 
     private IEnumerator ApplyDelaySelector()
@@ -87,8 +83,9 @@ public class PauseMenu : MonoBehaviour
 
     private void ExitPauseMenu()
     {
-        // Back to normal time
+        // Back to normal time, and the volume that was lowered to 0.1 on entry
         Time.timeScale = 1f;
+        gameSound.volume = 1f;
 
         // Disable the pause menu
         gameObject.SetActive(false);
