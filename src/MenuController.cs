@@ -67,14 +67,15 @@ public class MenuController : MonoBehaviour
             // from player 0, gets the new controller.
             if (ReInput.players.GetPlayer(i).controllers.joystickCount == 0)
             {
-                // Add 1 joystick count, update the buttons and text and add a joystick to the player
+                // Add 1 joystick count and add a joystick to the player
                 currentJoystickCount++;
-                UpdateNumOfPlayersBtns();
 
                 // Assign the joystick to the player
                 ReInput.players.GetPlayer(i).controllers.AddController(args.controller, true);
                 // Remove keyboard input
                 ReInput.players.GetPlayer(i).controllers.hasKeyboard = false;
+                // Then update the buttons and text, which read who holds a joystick
+                UpdateNumOfPlayersBtns();
                 // Stops after one player so a single controller is never given to two players.
                 break;
             }
@@ -143,8 +144,8 @@ public class MenuController : MonoBehaviour
     }
 
     /// <summary>
-    /// Labels fill in order: joysticks, then one player on keyboard 1, then every further player on
-    /// keyboard 2. Example: 3 players with 1 joystick gives Joystick, Keyboard 1, Keyboard 2.
+    /// Players holding a joystick are labelled with it; of the others, one gets keyboard 1 and every
+    /// further one keyboard 2. Example: 3 players with 1 joystick gives Joystick, Keyboard 1, Keyboard 2.
     /// </summary>
     private void UpdatePlayersText()
     {
@@ -160,8 +161,8 @@ public class MenuController : MonoBehaviour
             {
                 listOfPlayersTxt[i].text = string.Empty;
             }
-            // Else if there is joysticks available, then asign that joystick to the player, enable the channel and decrease the number of joysticks by 1
-            else if (numJoysticks != 0)
+            // Else if there is joysticks available and this player holds one, then label it and decrease the number of joysticks by 1
+            else if (numJoysticks != 0 && ReInput.players.GetPlayer(i).controllers.joystickCount != 0)
             {
                 listOfPlayersTxt[i].text = "Player " + (i + 1) + " - Joystick";
                 numJoysticks--;
