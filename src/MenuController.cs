@@ -149,8 +149,6 @@ public class MenuController : MonoBehaviour
     /// </summary>
     private void UpdatePlayersText()
     {
-        // Start with the 1st player assigned to the joystick if any
-        int numJoysticks = currentJoystickCount;
         // Start with the 1st keyboard available (0 = Player 1, 1 = Player 2)
         int numOfKeyboard = 1;
 
@@ -161,11 +159,10 @@ public class MenuController : MonoBehaviour
             {
                 listOfPlayersTxt[i].text = string.Empty;
             }
-            // Else if there is joysticks available and this player holds one, then label it and decrease the number of joysticks by 1
-            else if (numJoysticks != 0 && ReInput.players.GetPlayer(i).controllers.joystickCount != 0)
+            // Else if this player holds a joystick, then label it so
+            else if (ReInput.players.GetPlayer(i).controllers.joystickCount != 0)
             {
                 listOfPlayersTxt[i].text = "Player " + (i + 1) + " - Joystick";
-                numJoysticks--;
             }
             // Else if the keyboard of player 1 is available, then asign to the player and decrease the number of keyboards by 1
             else if (numOfKeyboard > 0)
