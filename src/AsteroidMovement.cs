@@ -63,7 +63,7 @@ public class AsteroidMovement : MonoBehaviour
         rotationSpeed = UnityEngine.Random.Range(-4, 4);
     }
 
-    public void SetSpeed2(float speed) {
+    public void SetSpeed(float speed) {
         this.speed = speed;
     }
 

@@ -46,7 +46,7 @@ public class GameTests
         AsteroidMovement asteroid = All<AsteroidMovement>()[0];
         asteroid.transform.position = Player(id).transform.position + new Vector3(dx, 0);
         asteroid.SetMoveDirection(heading);
-        asteroid.SetSpeed2(speed);
+        asteroid.SetSpeed(speed);
         return asteroid;
     }
 
